@@ -6,7 +6,6 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using System.Windows.Forms;
 using FastReport;
-using FastReport.Export.Pdf;
 using FastReport.Utils;
 using log4net;
 
@@ -62,7 +61,7 @@ namespace PrintServices {
 
             try {
                 log.InfoFormat("正在执行{0}单据打印", data.EmsNo);
-                var templatePath = Directory.GetCurrentDirectory() + "\\Template\\chinapost.frx";
+                var templatePath = Path.Combine(Directory.GetCurrentDirectory(), "Template", "chinapost.frx");
                 if (!File.Exists(templatePath)) {
                     log.Warn("模板未找到");
                 }
